@@ -156,11 +156,12 @@ public class JobTests {
 	public void TheSkinChangesAtTheFifthAndTenthDeath () {
 		Launch ();
 		Play ();
-		Material skin = P.mestplayer.GetComponent<SkinnedMeshRenderer> ().material;
 		for (int death = 1; death <= 10; death++) {
 			P.Ondie ();
-			string name = P.mestplayer.GetComponent<SkinnedMeshRenderer> ().material == skin ? null : P.mestplayerquan.GetComponent<SkinnedMeshRenderer> ().material.name;
-			Assert.Equal (death < 5 ? null : death < 10 ? "mate/t3btex0001" : "mate/t3btex0002", name);
+			foreach (GameObject mesh in new[] { P.mestplayer, P.mestplayerquan }) {
+				Material skin = mesh.GetComponent<SkinnedMeshRenderer> ().material;
+				Assert.Equal (death < 5 ? null : death < 10 ? "mate/t3btex0001" : "mate/t3btex0002", skin == null ? null : skin.name);
+			}
 		}
 	}
 
