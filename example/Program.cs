@@ -24,7 +24,13 @@ static class Program {
 			if (w[0] == "quit") {
 				return;
 			}
-			if (!Do (w, Uimanager.instance)) {
+			bool done;
+			try {
+				done = Do (w, Uimanager.instance);
+			} catch (FormatException) {
+				done = false;
+			}
+			if (!done) {
 				Console.WriteLine ("unknown command: " + line.Trim ());
 				continue;
 			}
@@ -38,7 +44,7 @@ static class Program {
 
 	static bool Do (string[] w, Uimanager ui) {
 		string arg = w.Length > 1 ? w[1] : "";
-		switch (w[0] + (w.Length > 2 ? " " + arg + " _" : w.Length > 1 ? " _" : "")) {
+		switch (w[0] + string.Concat (Enumerable.Repeat (" _", w.Length - 1))) {
 		case "play": ui.Play (); break;
 		case "wait _": Host.Run (Number (w, 1)); break;
 		case "key _":
