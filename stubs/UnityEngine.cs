@@ -293,7 +293,7 @@ namespace UnityEngine {
 		}
 
 		static IEnumerable<MonoBehaviour> Live () {
-			return GameObject.all.ToList ().Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ().ToList ());
+			return GameObject.all.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ());
 		}
 
 		static void Each (string name) {

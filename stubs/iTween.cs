@@ -10,7 +10,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour {
 	public enum EaseType { linear }
 	List<Vector3> points;
-	float time, elapsed;
+	float time, elapsed, length;
 
 	public static Hashtable Hash (params object[] args) {
 		Hashtable hash = new Hashtable ();
@@ -25,6 +25,7 @@ public class iTween : MonoBehaviour {
 		tween.points = new List<Vector3> { target.transform.position };
 		tween.points.AddRange ((Vector3[])args["path"]);
 		tween.time = Convert.ToSingle (args["time"]);
+		tween.length = Enumerable.Range (1, tween.points.Count - 1).Sum (i => Vector3.Distance (tween.points[i - 1], tween.points[i]));
 	}
 
 	void Update () {
@@ -34,7 +35,7 @@ public class iTween : MonoBehaviour {
 			Destroy (this);
 			return;
 		}
-		float left = elapsed / time * Enumerable.Range (1, points.Count - 1).Sum (i => Vector3.Distance (points[i - 1], points[i]));
+		float left = elapsed / time * length;
 		for (int i = 1; i < points.Count; i++) {
 			float leg = Vector3.Distance (points[i - 1], points[i]);
 			if (left <= leg) {
