@@ -322,6 +322,8 @@ public class Player : MonoBehaviour {
 		}
 		isplay = false;
 		isdie = true;
+		// A crash inside the guide ends its slow motion too.
+		Time.timeScale = 1f;
 		Amin.applyRootMotion = true;
 		// The upper bound is exclusive for ints, so the death animation is 1 or 2.
 		int num = Random.Range (1, 3);

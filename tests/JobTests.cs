@@ -110,6 +110,15 @@ public class JobTests {
 		Play ();
 		Assert.False (P.Guid.activeSelf);
 		Assert.Equal (1, Time.timeScale);
+
+		// A crash inside the guide ends its slow motion, so the retry button comes 2 s later.
+		Launch (guideSeen: false);
+		Play ();
+		GameObject.Find ("rock").transform.position = new Vector3 (0, 0, -30);
+		Host.Run (4);
+		Assert.True (P.isdie);
+		Assert.Equal (1, Time.timeScale);
+		Assert.True (Ui.showbtnagain.activeSelf);
 	}
 
 	[Fact]
