@@ -30,18 +30,18 @@ public class Camera : MonoBehaviour {
 
 
 		if (Player.instance.isagain) {
-			transform.position = Vector3.Lerp(transform.position,new Vector3(taget.transform.position.x,transform.position.y,taget.transform.position.z-zdistin),2f * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position,new Vector3(taget.position.x,transform.position.y,taget.position.z-zdistin),2f * Time.deltaTime);
 			// Both z values are rounded to whole units, so the return glide ends once they match,
 			// e.g. 12.4 and 11.6 both round to 12, and then play resumes.
 			float a = Mathf.Round(transform.position.z);
-			float b = Mathf.Round(taget.transform.position.z-zdistin);
+			float b = Mathf.Round(taget.position.z-zdistin);
 			if(a == b){
 				Player.instance.isagain = false;
 				Player.instance.Onplay();
 			}
 		}
 		else{
-			transform.position = new Vector3(taget.transform.position.x,transform.position.y,taget.transform.position.z-zdistin);
+			transform.position = new Vector3(taget.position.x,transform.position.y,taget.position.z-zdistin);
 			if(Player.instance.iswincam){
 				
 				// Orbits at 60 degrees per second. After one full turn (6 s) the child camera

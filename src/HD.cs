@@ -24,7 +24,7 @@ public class HD : MonoBehaviour {
 		// so on, 5 seconds each.
 		iTween.MoveTo(gameObject , iTween.Hash("path" , iTweenPath.GetPath("pv1") , "time" , delay , "easetype" , iTween.EaseType.linear));
 		child = transform.GetChild(0).gameObject;
-		Debug.Log (listiween1 [0].gameObject.GetComponent<iTweenPath> ().nodes [19]);
+		Debug.Log (listiween1 [0].GetComponent<iTweenPath> ().nodes [19]);
 		
 
 
@@ -33,7 +33,7 @@ public class HD : MonoBehaviour {
 	void Update () {
 		if (Player.instance.isplay) {
 			if (GetComponent<iTween> ()) {
-				distin = Vector3.Distance(new Vector3(0,0,taget.transform.position.z),new Vector3(0,0,transform.position.z));
+				distin = Vector3.Distance(new Vector3(0,0,taget.position.z),new Vector3(0,0,transform.position.z));
 				// The tween advances only within 30 units of the target along z, or during the
 				// return glide. From 30 to 40 it is paused. Beyond 40 it also tumbles and offsets
 				// the child.
@@ -67,7 +67,7 @@ public class HD : MonoBehaviour {
 			if (checkneck -1 == listiween1.Count) {
 				return;
 			}
-			checkpath = listiween1 [checkneck -1].gameObject.GetComponent<iTweenPath> ().nodes [listiween1 [checkneck - 1].gameObject.GetComponent<iTweenPath> ().nodeCount - 1];
+			checkpath = listiween1 [checkneck -1].GetComponent<iTweenPath> ().nodes [listiween1 [checkneck - 1].GetComponent<iTweenPath> ().nodeCount - 1];
 			if (Vector3.Distance (checkpath, transform.position) < 0.2f) {
 				Debug.Log ("vee dic");
 				StartCoroutine (Delay ());

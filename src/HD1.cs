@@ -28,7 +28,7 @@ public class HD1 : MonoBehaviour {
 	void Update () {
 		if (Player.instance.isplay) {
 			if (GetComponent<iTween> ()) {
-				distin = Vector3.Distance(new Vector3(0,0,taget.transform.position.z),new Vector3(0,0,transform.position.z));
+				distin = Vector3.Distance(new Vector3(0,0,taget.position.z),new Vector3(0,0,transform.position.z));
 				// Unlike HD, the return glide does not keep this tween running. Beyond 30 units it
 				// pauses, and beyond 40 it tumbles.
 				if(distin < 30){
@@ -61,7 +61,7 @@ public class HD1 : MonoBehaviour {
 			if (checkneck -1 == listiween1.Count) {
 				return;
 			}
-			checkpath = listiween1 [checkneck -1].gameObject.GetComponent<iTweenPath> ().nodes [listiween1 [checkneck - 1].gameObject.GetComponent<iTweenPath> ().nodeCount - 1];
+			checkpath = listiween1 [checkneck -1].GetComponent<iTweenPath> ().nodes [listiween1 [checkneck - 1].GetComponent<iTweenPath> ().nodeCount - 1];
 			// Arrival is within 0.2 units of the current path's last node. Clearing call stops
 			// repeat triggers during the 3 s wait.
 			if (Vector3.Distance (checkpath, transform.position) < 0.2f) {

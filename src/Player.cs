@@ -80,8 +80,8 @@ public class Player : MonoBehaviour {
 	}
 	public void RePlay(){
 		Amin.applyRootMotion = false;
-		transform.GetChild (0).transform.localPosition = new Vector3 (0.07999992f,-0.5680001f,0.009f);
-		transform.GetChild(0).transform.localEulerAngles = new Vector3 (0, 0, 0);
+		transform.GetChild (0).localPosition = new Vector3 (0.07999992f,-0.5680001f,0.009f);
+		transform.GetChild(0).localEulerAngles = new Vector3 (0, 0, 0);
 		StyleAnimation = GetStyleAnimation.ide;
 		transform.position = savetaget;
 		isplay = false;
@@ -326,8 +326,7 @@ public class Player : MonoBehaviour {
 		Time.timeScale = 1f;
 		Amin.applyRootMotion = true;
 		// The upper bound is exclusive for ints, so the death animation is 1 or 2.
-		int num = Random.Range (1, 3);
-		Amin.SetInteger ("styledie", num);
+		Amin.SetInteger ("styledie", Random.Range (1, 3));
 		// The retry button appears 2 s later, after the death animation.
 		Invoke ("OndieBack", 2);
 			}
@@ -342,7 +341,7 @@ public class Player : MonoBehaviour {
 			collision.gameObject.GetComponent<Tuyettan> ().Bum ();
 		}
 		if (collision.gameObject.tag == "win") {
-			tagetwin = collision.gameObject.transform.GetChild (0).gameObject;
+			tagetwin = collision.transform.GetChild (0).gameObject;
 			effctcaythong.SetActive(true);
 			OnWin();
 		}

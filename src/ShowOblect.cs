@@ -17,16 +17,16 @@ public class ShowOblect : MonoBehaviour {
 	public void Show(){
 		point.transform.Translate(0,-4f,0);
 		check = true;
-		GetComponent<ShowOblect>().enabled = false;
+		enabled = false;
 	}
 	void Update () {
 		if (check) {
-			if(point.transform.position.y <= taget.transform.position.y){
+			if(point.transform.position.y <= taget.position.y){
 				point.transform.Translate(0,11f * Time.deltaTime,0);
 			}
 			else{
 				GetComponent<BoxCollider>().isTrigger = false;
-				GetComponent<ShowOblect>().enabled = false;
+				enabled = false;
 			}
 		}
 	

@@ -7,7 +7,7 @@ public class Tuyettan : MonoBehaviour {
 	public List<GameObject> no = new List<GameObject>();
 	public void Bum () {
 		for(int i = 0; i < no.Count ; i++){
-			no[i].gameObject.AddComponent<Rigidbody>(); 
+			no[i].AddComponent<Rigidbody>(); 
 			no[i].GetComponent<Rigidbody>().AddForce(0,0,900);
 		}
 	}

@@ -63,7 +63,7 @@ public class Uimanager : MonoBehaviour {
 	
 
 	public void ShowBtnAgain (bool value){
-		showbtnagain.SetActive(value ? true : false);
+		showbtnagain.SetActive(value);
 		if (value) {
 			// Animator int "onpl": 0 hides overlays, 1 shows the retry button, 2 shows the pause
 			// panel.
@@ -164,7 +164,7 @@ public class Uimanager : MonoBehaviour {
 		slideraceep.GetComponent<Slider>().value = PlayerPrefs.GetFloat("valuespeedaceed");
 		texaceep.GetComponent<Text>().text = PlayerPrefs.GetFloat("valuespeedaceed").ToString();
 		// Sound is stored as a float, 1 or 0.
-		bool issound = PlayerPrefs.GetFloat ("sound") == 1 ? true : false ;
+		bool issound = PlayerPrefs.GetFloat ("sound") == 1;
 		togeron.GetComponent<Toggle>().isOn = issound;
 		amin.SetBool ("setting", isopen);
 		if (isopen) {
@@ -198,7 +198,7 @@ public class Uimanager : MonoBehaviour {
 	public void OnselectStyle (string value){
 		// The two toggles are kept opposite, so switching one off turns the other on and one style
 		// is always saved. Values other than "btn" or "aceep" change nothing.
-		bool check = togerbtn.GetComponent<Toggle>().isOn;
+		bool check;
 
 		if(value == "btn"){
 			check = togerbtn.GetComponent<Toggle>().isOn;
