@@ -6,12 +6,12 @@ public class Camera : MonoBehaviour {
 	public bool rotayfolowonplay;
 	public bool iswwin;
 	GameObject cam;
-	Transform lockat;
+	Transform lookat;
 	public static Camera cm;
 	void Start () {
 		rotayfolowonplay = false;
 		cam = transform.GetChild (0).gameObject;
-		lockat = GameObject.Find ("Planewin").transform.GetChild (0);
+		lookat = GameObject.Find ("Planewin").transform.GetChild (0);
 		cm = this;
 	}
 
@@ -22,7 +22,7 @@ public class Camera : MonoBehaviour {
 	public void PositionAgan(){
 		transform.eulerAngles = new Vector3 (0,180,0);
 	}
-	float checkrotay;
+	float orbitangle;
 	/// <summary>
 	/// Runs in LateUpdate so the rig follows the target after the target has moved this frame.
 	/// </summary>
@@ -33,9 +33,9 @@ public class Camera : MonoBehaviour {
 			transform.position = Vector3.Lerp(transform.position,new Vector3(taget.position.x,transform.position.y,taget.position.z-zdistin),2f * Time.deltaTime);
 			// Both z values are rounded to whole units, so the return glide ends once they match,
 			// e.g. 12.4 and 11.6 both round to 12, and then play resumes.
-			float a = Mathf.Round(transform.position.z);
-			float b = Mathf.Round(taget.position.z-zdistin);
-			if(a == b){
+			float camz = Mathf.Round(transform.position.z);
+			float targetz = Mathf.Round(taget.position.z-zdistin);
+			if(camz == targetz){
 				Player.instance.isagain = false;
 				Player.instance.Onplay();
 			}
@@ -48,12 +48,12 @@ public class Camera : MonoBehaviour {
 				// rises and pulls back until four turns in total, while always facing the win
 				// point.
 				transform.eulerAngles += new Vector3(0,60 * Time.deltaTime,0);
-				checkrotay += 60 * Time.deltaTime;
-				if(checkrotay >= 360){
-					if(checkrotay <= 360 * 4){
+				orbitangle += 60 * Time.deltaTime;
+				if(orbitangle >= 360){
+					if(orbitangle <= 360 * 4){
 						cam.transform.localPosition = new Vector3(cam.transform.localPosition.x,cam.transform.localPosition.y + 0.9f * Time.deltaTime, cam.transform.localPosition.z + 2f * Time.deltaTime);
 					}
-					cam.transform.LookAt(lockat);
+					cam.transform.LookAt(lookat);
 				}
 			}
 

@@ -6,20 +6,20 @@ public class HD : MonoBehaviour {
 	public Transform taget;
 	public GameObject child;
 	public List<GameObject> listiween1 = new List<GameObject> ();
-	int checkneck = 1;
+	int leg = 1;
 	// Use this for initialization
-	Vector3 load;float distin;
+	Vector3 startposition;float distance;
 	/// <summary>
 	/// The start position is kept so SetData can put the object back on every restart.
 	/// </summary>
 	void Start () {
-		load = transform.position;
+		startposition = transform.position;
 		SetData ();
 	}
 	public void SetData(){
-		transform.position = load;
-		checkneck = 1;
-		call = true;
+		transform.position = startposition;
+		leg = 1;
+		checking = true;
 		// The first leg follows path "pv1" over delay seconds. Later legs follow "pv2", "pv3" and
 		// so on, 5 seconds each.
 		iTween.MoveTo(gameObject , iTween.Hash("path" , iTweenPath.GetPath("pv1") , "time" , delay , "easetype" , iTween.EaseType.linear));
@@ -33,17 +33,17 @@ public class HD : MonoBehaviour {
 	void Update () {
 		if (Player.instance.isplay) {
 			if (GetComponent<iTween> ()) {
-				distin = Vector3.Distance(new Vector3(0,0,taget.position.z),new Vector3(0,0,transform.position.z));
+				distance = Vector3.Distance(new Vector3(0,0,taget.position.z),new Vector3(0,0,transform.position.z));
 				// The tween advances only within 30 units of the target along z, or during the
 				// return glide. From 30 to 40 it is paused. Beyond 40 it also tumbles and offsets
 				// the child.
-				if(distin < 30 || Player.instance.isagain){
+				if(distance < 30 || Player.instance.isagain){
 					GetComponent<iTween> ().enabled = true;
 					child.transform.localPosition = new Vector3(0,0,0);
 				}
 				else{
 					GetComponent<iTween>().enabled = false;
-					if(distin > 40){
+					if(distance > 40){
 						transform.Rotate(3,2,3);
 						child.transform.localPosition = new Vector3(2,2,2);
 					}
@@ -59,35 +59,35 @@ public class HD : MonoBehaviour {
 			}
 		}
 	}
-	Vector3 checkpath;
-	bool call;
+	Vector3 pathend;
+	bool checking;
 	void CheckPath(){
-		if (call) {
-			// checkneck counts from 1. Once it passes the last listed path, no more legs start.
-			if (checkneck -1 == listiween1.Count) {
+		if (checking) {
+			// leg counts from 1. Once it passes the last listed path, no more legs start.
+			if (leg -1 == listiween1.Count) {
 				return;
 			}
-			checkpath = listiween1 [checkneck -1].GetComponent<iTweenPath> ().nodes [listiween1 [checkneck - 1].GetComponent<iTweenPath> ().nodeCount - 1];
-			if (Vector3.Distance (checkpath, transform.position) < 0.2f) {
+			pathend = listiween1 [leg -1].GetComponent<iTweenPath> ().nodes [listiween1 [leg - 1].GetComponent<iTweenPath> ().nodeCount - 1];
+			if (Vector3.Distance (pathend, transform.position) < 0.2f) {
 				Debug.Log ("vee dic");
 				StartCoroutine (Delay ());
-				// Clearing call blocks new checks for the 3 s wait, so one arrival advances only
-				// one leg.
-				call = false;
+				// Turning checking off blocks new checks for the 3 s wait, so one arrival advances
+				// only one leg.
+				checking = false;
 			}
 		}
 	}
 	IEnumerator Delay(){
-		NeckTween1 ();
+		NextLeg ();
 		yield return new WaitForSeconds (3);
-		call = true;
+		checking = true;
 	}
-	void NeckTween1(){
-		checkneck ++;
-		// Past this z, checkneck still grows but no further leg starts.
+	void NextLeg(){
+		leg ++;
+		// Past this z, leg still grows but no further leg starts.
 		if (transform.position.z > 1928.76f) {
 			return;		
 		}
-		iTween.MoveTo(gameObject , iTween.Hash("path" , iTweenPath.GetPath("pv" + checkneck.ToString()) , "time" , 5 , "easetype" , iTween.EaseType.linear));
+		iTween.MoveTo(gameObject , iTween.Hash("path" , iTweenPath.GetPath("pv" + leg.ToString()) , "time" , 5 , "easetype" , iTween.EaseType.linear));
 	}
 }

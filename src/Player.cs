@@ -25,10 +25,10 @@ public class Player : MonoBehaviour {
 		// Set in Awake so other scripts can reach it in their Start.
 		instance = this;
 	}
-	Vector3 savetaget;
+	Vector3 startposition;
 	public Text show;
 	string valuee;
-	float distin;
+	float distance;
 
 
 	// Use this for initialization
@@ -39,9 +39,9 @@ public class Player : MonoBehaviour {
 		GetStyleControl ();
 		rgbd = GetComponent<Rigidbody> ();
 		StyleAnimation = GetStyleAnimation.ide;
-		savetaget = transform.position;
+		startposition = transform.position;
 		getstyetoch = TouchStyle.dont;
-		checkadmod = false;
+		countplaytime = false;
 		// The guide runs only on the first launch. The flag is saved at once, so a crash mid-guide
 		// does not repeat it.
 		if (PlayerPrefs.GetInt ("guide") == 0) {
@@ -83,7 +83,7 @@ public class Player : MonoBehaviour {
 		transform.GetChild (0).localPosition = new Vector3 (0.07999992f,-0.5680001f,0.009f);
 		transform.GetChild(0).localEulerAngles = new Vector3 (0, 0, 0);
 		StyleAnimation = GetStyleAnimation.ide;
-		transform.position = savetaget;
+		transform.position = startposition;
 		isplay = false;
 		Amin.SetInteger("style",5);
 		Amin.SetInteger("styledie",0);
@@ -95,8 +95,8 @@ public class Player : MonoBehaviour {
 	public void ReplayNowwen(){
 	
 	}
-	bool checkadmod;
-	float timecheckadmod;
+	bool countplaytime;
+	float playtimesincead;
 	void Update () {
 		if (isplay&&guide) {
 			Guide();
@@ -132,7 +132,7 @@ public class Player : MonoBehaviour {
 
 		win.SetActive (false);
 		isplay = true;
-		checkadmod = true;
+		countplaytime = true;
 		Soundmanager.instance.nen.Play ();
 		// The old tween is removed before SetData starts a new path, so two tweens never drive the
 		// same object.
@@ -171,8 +171,8 @@ public class Player : MonoBehaviour {
 	void FixedUpdate () {
 		// Inside FixedUpdate, Time.deltaTime is the fixed step, so this counts seconds of play
 		// since the last ad.
-		if (checkadmod) {
-			timecheckadmod += Time.deltaTime;
+		if (countplaytime) {
+			playtimesincead += Time.deltaTime;
 		}
 		if (isplay) {
 			check += Time.deltaTime;
@@ -299,10 +299,10 @@ public class Player : MonoBehaviour {
 		Camera.cm.GetComponent<Animator> ().enabled = true;
 		// An ad shows only after at least 20 s of play since the last one, and only once the saved
 		// max is above 4.
-		if (timecheckadmod >= 20f && PlayerPrefs.GetFloat("max") > 4) {
+		if (playtimesincead >= 20f && PlayerPrefs.GetFloat("max") > 4) {
 			
 			AndroidAdMobBannerInterstitial.instance.ShowBanner ();
-			timecheckadmod = 0;
+			playtimesincead = 0;
 		}
 		checkcountdie ++;
 		Soundmanager.instance.nen.Stop ();

@@ -18,8 +18,8 @@ public class Uimanager : MonoBehaviour {
 	public Text showmaxlost;
 	public GameObject newbesst;
 
-	private float getdistin;
-	private float getdistinlast;
+	private float distance;
+	private float startdistance;
 
 	public Slider distinct;
 
@@ -55,8 +55,8 @@ public class Uimanager : MonoBehaviour {
 		showvalueonmain.text = nowvaluemax.ToString() +"%";
 		// Starting distance along z from the player to the goal at z 1950, rounded; progress is
 		// measured against it.
-		getdistinlast = Vector3.Distance(new Vector3(0,0,Player.instance.transform.position.z),new Vector3(0,0,1950f));
-		getdistinlast = Mathf.Round(getdistinlast);
+		startdistance = Vector3.Distance(new Vector3(0,0,Player.instance.transform.position.z),new Vector3(0,0,1950f));
+		startdistance = Mathf.Round(startdistance);
 		// The best label stays empty until ShowBtnAgain records a new best.
 		best.text =string.Empty;
 	}
@@ -91,15 +91,15 @@ public class Uimanager : MonoBehaviour {
 		if (Player.instance.isplay) {
 			// Progress is covered distance over 1987 as a rounded percent. Example: a start at z 0
 			// gives 1950; at z 993.5 the gap is 956.5, so 993.5/1987 gives 50%.
-			getdistin = Vector3.Distance (new Vector3 (0, 0, Player.instance.transform.position.z), new Vector3 (0, 0, 1950f));
-			nowvalue = getdistinlast - getdistin;
+			distance = Vector3.Distance (new Vector3 (0, 0, Player.instance.transform.position.z), new Vector3 (0, 0, 1950f));
+			nowvalue = startdistance - distance;
 			nowvalue = nowvalue / 1987f * 100f;
 			nowvalue = Mathf.Round (nowvalue);
 			distinct.value = nowvalue;
 			now.text = nowvalue.ToString () + "%";
 		} else if (Player.instance.isagain) {
-			getdistin = Vector3.Distance (new Vector3 (0, 0, Camera.cm.transform.position.z), new Vector3 (0, 0, 1950f));
-			nowvalue = getdistinlast - getdistin;
+			distance = Vector3.Distance (new Vector3 (0, 0, Camera.cm.transform.position.z), new Vector3 (0, 0, 1950f));
+			nowvalue = startdistance - distance;
 			nowvalue = nowvalue / 1987f * 100f;
 			nowvalue = Mathf.Round (nowvalue);
 			distinct.value = nowvalue;
