@@ -6,7 +6,7 @@ using Xunit;
 // The engine stand-in's state is static: one test at a time.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 	static Player P { get { return Player.instance; } }
 	static Uimanager Ui { get { return Uimanager.instance; } }
 
